@@ -1,0 +1,9 @@
+namespace Huyandan
+{
+    /// <summary>
+    /// 每条数据
+    /// </summary>
+    public class Data
+    {
+    }
+}
