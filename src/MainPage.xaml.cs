@@ -139,6 +139,7 @@ namespace Huyandan
         {
             Items2.Add(new MoreItem { Img = "/Images/more_05.png", Text = "给我们评分" });            
             Items2.Add(new MoreItem { Img = "/Images/more_02.png", Text = "意见反馈" });
+            Items2.Add(new MoreItem { Img = "/Images/more_03.png", Text = "关于" });
             listbox2.DataContext = Items2;
         }
 
