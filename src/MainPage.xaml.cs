@@ -191,6 +191,10 @@ namespace Huyandan
             if (listbox3.SelectedIndex != -1)
             {
               listbox3.SelectedIndex = -1;
+            }
+            if (listbox4.SelectedIndex != -1)
+            {
+              listbox4.SelectedIndex = -1;
             }            
             base.OnNavigatedFrom(e);
         }

@@ -11,20 +11,9 @@ namespace Ads
 
     public static class Com
     {
-        public static void msg(string text)
-        {
-            MessageBox.Show(text);
-        }
-
-        public static void MsgTit(string text)
-        {
-            MessageBox.Show(text);
-        }
-
-        public static void Review()
-        {
-            new MarketplaceReviewTask().Show();
-        }
+        public static void msg(string text) => MessageBox.Show(text);
+        public static void MsgTit(string text) => MessageBox.Show(text);
+        public static void Review() => new MarketplaceReviewTask().Show();
     }
 
     public class AdsManager
@@ -49,9 +38,6 @@ namespace Ads.Util
         /// <summary>
         /// 透明度渐变；不画，直接到终值
         /// </summary>
-        public static void opacity(this UIElement element, double to, int time)
-        {
-            element.Opacity = to;
-        }
+        public static void opacity(this UIElement element, double to, int time) => element.Opacity = to;
     }
 }

@@ -11,11 +11,7 @@ using Microsoft.Phone.Shell;
 namespace System.Windows.Navigation
 {
     public class NavigationEventArgs : EventArgs { }
-
-    public class NavigationContext
-    {
-        public Dictionary<string, string> QueryString { get; } = new Dictionary<string, string>();
-    }
+    public class NavigationContext { public Dictionary<string, string> QueryString { get; } = new Dictionary<string, string>(); }
 
     public class NavigationService
     {
@@ -66,27 +62,15 @@ namespace Microsoft.Phone.Controls
         protected internal virtual void OnNavigatedFrom(NavigationEventArgs e) { }
     }
 
-    public class Pivot : ItemsControl
-    {
-        public object Title { get; set; }
-    }
-    public class PivotItem : ContentControl
-    {
-        public object Header { get; set; }
-    }
+    public class Pivot : ItemsControl { public object Title { get; set; } }
+    public class PivotItem : ContentControl { public object Header { get; set; } }
     public class ContextMenu : ItemsControl { }
-    public class MenuItem : Button
-    {
-        public object Header { get; set; }
-    }
+    public class MenuItem : Button { public object Header { get; set; } }
 }
 
 namespace Microsoft.Phone.Shell
 {
-    public class ProgressIndicator
-    {
-        public bool IsVisible { get; set; }
-    }
+    public class ProgressIndicator { public bool IsVisible { get; set; } }
     public class ApplicationBar { }
     public class ApplicationBarIconButton
     {
@@ -102,8 +86,5 @@ namespace Microsoft.Phone.Tasks
         public Uri Uri { get; set; }
         public void Show() => Console.WriteLine("WebBrowserTask: " + Uri.OriginalString);
     }
-    public class MarketplaceReviewTask
-    {
-        public void Show() => Console.WriteLine("MarketplaceReviewTask");
-    }
+    public class MarketplaceReviewTask { public void Show() => Console.WriteLine("MarketplaceReviewTask"); }
 }

@@ -12,11 +12,7 @@ namespace System.Windows
 {
     public delegate void RoutedEventHandler(object sender, RoutedEventArgs e);
     public class RoutedEventArgs : EventArgs { }
-
-    public class UIElement
-    {
-        public double Opacity { get; set; } = 1;
-    }
+    public class UIElement { public double Opacity { get; set; } = 1; }
 
     public class FrameworkElement : UIElement
     {
@@ -38,15 +34,8 @@ namespace System.Windows
         }
     }
 
-    public static class MessageBox
-    {
-        public static void Show(string text) => Console.WriteLine("MessageBox: " + text);
-    }
-
-    public static class Clipboard
-    {
-        public static void SetText(string text) => Console.WriteLine("Clipboard: " + text.Replace("\n", "\\n"));
-    }
+    public static class MessageBox { public static void Show(string text) => Console.WriteLine("MessageBox: " + text); }
+    public static class Clipboard { public static void SetText(string text) => Console.WriteLine("Clipboard: " + text.Replace("\n", "\\n")); }
 }
 
 namespace System.Windows.Controls
@@ -55,24 +44,13 @@ namespace System.Windows.Controls
     public class Panel : FrameworkElement { }
     public class Grid : Panel { }
     public class StackPanel : Panel { }
+    public class Control : FrameworkElement { public bool Focus() => true; }
 
-    public class Control : FrameworkElement
-    {
-        public bool Focus() => true;
-    }
-
-    public class ContentControl : Control
-    {
-        public object Content { get; set; }
-    }
+    public class ContentControl : Control { public object Content { get; set; } }
 
     public class UserControl : ContentControl { }
     public class HyperlinkButton : Button { }
-
-    public class Button : ContentControl
-    {
-        public event RoutedEventHandler Click;
-    }
+    public class Button : ContentControl { public event RoutedEventHandler Click; }
 
     public class TextBox : Control
     {
@@ -133,16 +111,9 @@ namespace System.Windows.Media
 {
     public struct Color { }
     public class Brush { }
+    public static class Colors { public static readonly Color White, Red; }
 
-    public static class Colors
-    {
-        public static readonly Color White, Red;
-    }
-
-    public class SolidColorBrush : Brush
-    {
-        public SolidColorBrush(Color color) { }
-    }
+    public class SolidColorBrush : Brush { public SolidColorBrush(Color color) { } }
 }
 
 namespace System.Windows.Media.Animation
@@ -157,8 +128,5 @@ namespace System.Windows.Input
 {
     public enum Key { Enter = 3 }
 
-    public class KeyEventArgs : RoutedEventArgs
-    {
-        public Key Key { get; set; }
-    }
+    public class KeyEventArgs : RoutedEventArgs { public Key Key { get; set; } }
 }
