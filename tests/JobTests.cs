@@ -65,7 +65,7 @@ public class JobTests
     [Fact]
     public void CopyPutsEachSectionOnTheClipboard()
     {
-        Go("type 3 血红", "pick 7 0", "tap 5", "tap 9", "tap 13");
+        Go("type 3 血红", "pick 7 0", "tap 6", "tap 10", "tap 14");
         Assert.Contains("Clipboard: 红细胞里运氧的蛋白。\nMessageBox: 复制成功！\nClipboard: 男：120～160 g/L\\n女：110～150 g/L\\n\nMessageBox: 复制成功！\nClipboard: 减少见于贫血。\nMessageBox: 复制成功！\n", output.ToString());
     }
 
