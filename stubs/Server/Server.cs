@@ -41,7 +41,7 @@ public static class Service
         string path = context.Request.Url.AbsolutePath;
         if (path == "/feedback")
             Feedbacks.Add(new StreamReader(context.Request.InputStream).ReadToEnd());
-        var found = path switch
+        var found = (path switch
         {
             "/index" => data.Elements("bigtype").Select(b => new XElement("bigtype", b.Attributes().Select(a => new XElement(a.Name, a.Value)))),
             "/search" => List(items.Where(i => ((string)i.Attribute("name")).Contains(query["word"]))),
@@ -50,7 +50,7 @@ public static class Service
             "/detail" => items.Where(i => (string)i.Attribute("id") == query["typeid"])
                 .Select(i => new XElement("content", new XElement("name", (string)i.Attribute("name")), new XElement("title", (string)i.Parent.Attribute("name")), i.Elements())),
             _ => Enumerable.Empty<XElement>()
-        };
+        }).ToList();
         new XElement("root", new XElement("resultinfo", new XAttribute("result", found.Any() || path == "/feedback" ? 1 : 0)), found).Save(context.Response.OutputStream);
         context.Response.Close();
     }
