@@ -31,7 +31,7 @@ public class Phone
             var list = el as ListBox;
             foreach (var (item, i) in (list?.ItemsSource ?? new object[0]).Cast<object>().Select((item, i) => (item, i)))
             {
-                screen += "    " + i + " " + (list.DisplayMemberPath == null ? item : item.GetType().GetProperty(list.DisplayMemberPath).GetValue(item)) + "\n";
+                screen += "    " + i + " " + (string.IsNullOrEmpty(list.DisplayMemberPath) ? item : item.GetType().GetProperty(list.DisplayMemberPath).GetValue(item)) + "\n";
             }
         }
         return screen;
