@@ -79,14 +79,14 @@ namespace Huyandan
             string url = App.MarkUrl(MyCom.GetIndexUrl);
             _progress.IsVisible = true;
             var webc = new WebClient();
-            webc.OpenReadCompleted += delegate (object _, OpenReadCompletedEventArgs __) {
-                if (__.Error != null)
+            webc.OpenReadCompleted += delegate (object _, OpenReadCompletedEventArgs args) {
+                if (args.Error != null)
                 {
                     Com.msg("网络错误，请检查网络是否连接好！");
                     _progress.IsVisible = false;
                     return;
                 }
-                using (Stream xmlStream = __.Result) {
+                using (Stream xmlStream = args.Result) {
                     var dt = XElement.Load(xmlStream);
 
                     var data1 = from el in dt.Elements("resultinfo")
@@ -238,15 +238,15 @@ namespace Huyandan
             _progress.IsVisible = true;
             var url = App.MarkUrl(MyCom.SearchUrl) + "&word="+w;
             WebClient webc = new WebClient();
-            webc.OpenReadCompleted += delegate(object _, OpenReadCompletedEventArgs __)
+            webc.OpenReadCompleted += delegate(object _, OpenReadCompletedEventArgs args)
             {
-                if (__.Error != null)
+                if (args.Error != null)
                 {
                     Com.msg("网络错误，请检查网络是否连接好！");
                     _progress.IsVisible = false;
                     return;
                 }
-                using (Stream xmlStream = __.Result)
+                using (Stream xmlStream = args.Result)
                 {
                     var dt = XElement.Load(xmlStream);
                     var data1 = from el in dt.Elements("resultinfo")

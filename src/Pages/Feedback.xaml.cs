@@ -26,15 +26,15 @@ namespace Huyandan.Pages
             }
             _progress.IsVisible = true;
             WebClient webc = new WebClient();
-            webc.UploadStringCompleted += delegate(object _, UploadStringCompletedEventArgs __)
+            webc.UploadStringCompleted += delegate(object _, UploadStringCompletedEventArgs args)
             {
                 _progress.IsVisible = false;
-                if (__.Error != null)
+                if (args.Error != null)
                 {
                     Com.msg("网络错误，请检查网络是否连接好！");
                     return;
                 }
-                if (XElement.Parse(__.Result).Element("resultinfo").Attribute("result").Value == "1")
+                if (XElement.Parse(args.Result).Element("resultinfo").Attribute("result").Value == "1")
                 {
                     Com.msg("谢谢您的反馈！");
                     NavigationService.GoBack();

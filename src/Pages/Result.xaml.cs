@@ -42,8 +42,8 @@ namespace Huyandan.Pages {
             string url = App.MarkUrl(MyCom.GetDetailUrl) + "&typeid=" + _id;
             WebClient webc = new WebClient();
 
-            webc.OpenReadCompleted += delegate(object _, OpenReadCompletedEventArgs __) {
-                    if (__.Error != null)
+            webc.OpenReadCompleted += delegate(object _, OpenReadCompletedEventArgs args) {
+                    if (args.Error != null)
                     {
                         Com.msg("网络错误，请检查网络是否连接好！");
                         //添加标题
@@ -51,7 +51,7 @@ namespace Huyandan.Pages {
                         _progress.IsVisible = false;
                         return;
                     }
-                    using (Stream xmlStream = __.Result)
+                    using (Stream xmlStream = args.Result)
                     {
                             var dt = XElement.Load(xmlStream);
 

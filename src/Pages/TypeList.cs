@@ -28,15 +28,15 @@ namespace Huyandan.Pages
                 return;
             _progress.IsVisible = true;
             WebClient webc = new WebClient();
-            webc.OpenReadCompleted += delegate(object _, OpenReadCompletedEventArgs __)
+            webc.OpenReadCompleted += delegate(object _, OpenReadCompletedEventArgs args)
             {
                 _progress.IsVisible = false;
-                if (__.Error != null)
+                if (args.Error != null)
                 {
                     Com.msg("网络错误，请检查网络是否连接好！");
                     return;
                 }
-                using (Stream xmlStream = __.Result)
+                using (Stream xmlStream = args.Result)
                 {
                     var dt = XElement.Load(xmlStream);
                     if (dt.Element("resultinfo").Attribute("result").Value != "1")
