@@ -29,7 +29,7 @@ namespace Huyandan
         private ObservableCollection<IndexBtn> Items1 = new ObservableCollection<IndexBtn>();
         private ObservableCollection<MoreItem> Items2 = new ObservableCollection<MoreItem>();
         private ObservableCollection<IndexBtn> Items3 = new ObservableCollection<IndexBtn>();    
-        string w = "";
+        string word = "";
 
         // 构造函数
         public MainPage()
@@ -220,7 +220,7 @@ namespace Huyandan
 
             //清空数据源
             Items3.Clear();
-            w = txt.Text.Trim();
+            word = txt.Text.Trim();
             getData();
         }
         private void Input_KeyUp(object sender, KeyEventArgs e)
@@ -236,7 +236,7 @@ namespace Huyandan
         {                      
             //显示加载图标
             _progress.IsVisible = true;
-            var url = App.MarkUrl(MyCom.SearchUrl) + "&word="+w;
+            var url = App.MarkUrl(MyCom.SearchUrl) + "&word="+word;
             WebClient webc = new WebClient();
             webc.OpenReadCompleted += delegate(object _, OpenReadCompletedEventArgs args)
             {
