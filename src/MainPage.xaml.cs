@@ -261,8 +261,8 @@ namespace Huyandan
                             foreach (XElement item2 in data2)
                             {
                                 Items3.Add(new IndexBtn {
-                                    Id = ""+item2.Element("typeid").Value, 
-                                    Text = ""+item2.Element("typename").Value
+                                    Id = item2.Element("typeid").Value, 
+                                    Text = item2.Element("typename").Value
                                 });
                             }
                             listbox3.DataContext = Items3;
